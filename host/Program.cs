@@ -1,0 +1,34 @@
+// The start: boots the game in the console and plays Unity's part (see GameHost).
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		Console.OutputEncoding = System.Text.Encoding.UTF8;
+		GameHost.realTime = true;
+		GameHost.Boot(args.Length > 0 ? args[0] : "title");
+		BlockingCollection<string> lines = new BlockingCollection<string>();
+		new Thread(() =>
+		{
+			string line;
+			while ((line = Console.In.ReadLine()) != null) lines.Add(line);
+			lines.CompleteAdding();
+		}) { IsBackground = true }.Start();
+		while (!lines.IsCompleted)
+		{
+			if (!lines.TryTake(out string command)) { GameHost.Step(1); continue; }
+			try
+			{
+				if (!GameHost.Execute(command)) break;
+			}
+			catch (Exception e) when (e is InvalidOperationException || e is ArgumentException)
+			{
+				Console.WriteLine("error: " + e.Message);
+			}
+		}
+		return 0;
+	}
+}
