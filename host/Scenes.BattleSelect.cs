@@ -1,0 +1,8 @@
+// Scene builders: BattleSelect
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+	static void BattleSelect() { }
+}

@@ -1,0 +1,8 @@
+// Scene builders: Deck
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+	static void DeckMain() { }
+}
