@@ -71,10 +71,11 @@ public static class GameHost
 
 	public static void Tap(string name)
 	{
+		Engine.StartPending();
 		GameObject go = GameObject.Find(name);
 		if (go == null) throw new InvalidOperationException("no active object " + name);
 		Button button = Engine.AllObjects().Where(g => g.activeInHierarchy && (g == go || IsUnder(g.transform, go.transform)))
-			.Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled);
+			.Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled && b.GetComponent<Image>()?.enabled != false);	// 画像を消したボタンは押せない
 		if (button == null) throw new InvalidOperationException("no button on " + name);
 		button.Click();
 		Step(1);

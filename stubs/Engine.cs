@@ -360,10 +360,8 @@ namespace UnityEngine
 		public static void Step()
 		{
 			beforeFrame?.Invoke();
-			List<MonoBehaviour> live = Live().ToList();
-			foreach (MonoBehaviour mb in live)
-				if (!mb.started && !mb.destroyed && mb.isActiveAndEnabled) { mb.started = true; Send(mb, "Start"); }
-			foreach (MonoBehaviour mb in live)
+			StartPending();
+			foreach (MonoBehaviour mb in Live().ToList())
 				if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Send(mb, "Update");
 			foreach (Coroutine co in coroutines.ToList())
 				if (!co.done && co.owner && co.owner.gameObject.activeInHierarchy) StepCoroutine(co);
@@ -381,6 +379,14 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			Input.EndFrame();
+		}
+		// まだ Start していないものの Start（その中で作られたものも）
+		public static void StartPending()
+		{
+			List<MonoBehaviour> waiting;
+			while ((waiting = Live().Where(mb => !mb.started).ToList()).Count > 0)
+				foreach (MonoBehaviour mb in waiting)
+					if (!mb.started && !mb.destroyed && mb.isActiveAndEnabled) { mb.started = true; Send(mb, "Start"); }
 		}
 		public static void EndOfFrame()
 		{

@@ -137,7 +137,7 @@ namespace UnityEngine
 	// 種を決めれば同じ並びになる乱数
 	public static class Random
 	{
-		static System.Random rng = new System.Random(0);
+		static System.Random rng = new System.Random();
 		static int seedValue;
 		public static int seed { get { return seedValue; } set { seedValue = value; rng = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
