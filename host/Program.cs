@@ -19,14 +19,15 @@ public static class Program
 		}) { IsBackground = true }.Start();
 		while (!lines.IsCompleted)
 		{
-			if (!lines.TryTake(out string command)) { GameHost.Step(1); continue; }
+			// Unity のようにスクリプトの例外は表示して続ける
 			try
 			{
-				if (!GameHost.Execute(command)) break;
+				if (!lines.TryTake(out string command)) GameHost.Step(1);
+				else if (!GameHost.Execute(command)) break;
 			}
-			catch (Exception e) when (e is InvalidOperationException || e is ArgumentException)
+			catch (Exception e)
 			{
-				Console.WriteLine("error: " + e.Message);
+				Console.WriteLine("error: " + (e is InvalidOperationException || e is ArgumentException ? e.Message : e.ToString()));
 			}
 		}
 		return 0;

@@ -23,21 +23,8 @@ public static partial class Scenes
 			OnClick(button, p, "SelectBanner", "PushSelectBanner");
 			Txt("BannerName", button);
 		});
-		dm.DeckButtonPrefab = Prefab("DeckButton", p =>
-		{
-			p.AddComponent<DeckButton>();
-			GameObject button = Img("DeckBtn", p).gameObject;
-			OnClick(button, p, "DeckButton", "ChangeDeckSet");
-			Txt("DeckBtnNum", button);
-		});
-		dm.DeckCardPrefab = Prefab("DeckCard", p =>
-		{
-			p.AddComponent<DeckCard>();
-			OnClick(Img("CardButton", p).gameObject, p, "DeckCard", "MoveCharSet");
-			Txt("CardName", p);
-			Txt("CardAtk1", p);
-			Txt("CardAtk2", p);
-		});
+		dm.DeckButtonPrefab = DeckButtonPrefab();
+		dm.DeckCardPrefab = DeckCardPrefab();
 		dm.CardListDataPrefab = Prefab("CardListData", p =>
 		{
 			p.AddComponent<CharCard>();
