@@ -28,6 +28,8 @@ public static class GameHost
 			return cd;
 		});
 		new GameObject("AudioManager").AddComponent<AudioManager>();
+		// バトルはバトル選択から入る（常駐の NetworkManager をそこで作る）
+		if (scene == "battle") { Engine.LoadScene("battle_select"); Engine.EndOfFrame(); Engine.Step(); }
 		Engine.LoadScene(scene);
 		Engine.EndOfFrame();
 	}

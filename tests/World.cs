@@ -11,7 +11,7 @@ public class World
 		string dir = Path.Combine(Path.GetTempPath(), "cardbattle-tests-" + Environment.ProcessId);
 		Directory.CreateDirectory(dir);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-		GameHost.Boot("title");
+		GameHost.Boot("battle");
 	}
 
 	// シーンを読み込んで 1 フレーム進める
