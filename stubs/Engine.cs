@@ -143,7 +143,7 @@ namespace UnityEngine
 		public static Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 		public static string sceneName = "";
 		internal static string pendingScene;
-		public static Action beforeFrame;
+		public static Action beforeFrame, afterFrame;
 		public static Func<string> screenText;
 		static Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
 
@@ -376,6 +376,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour mb in cam.gameObject.components.OfType<MonoBehaviour>().ToList())
 					if (mb.isActiveAndEnabled && mb.awoken) Send(mb, "OnRenderImage", new RenderTexture(), new RenderTexture());
 			EndOfFrame();
+			afterFrame?.Invoke();
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			Input.EndFrame();

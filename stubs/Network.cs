@@ -37,6 +37,7 @@ namespace UnityEngine
 		static TcpClient peer;
 		static StreamWriter writer;
 		static ConcurrentQueue<Action> events = new ConcurrentQueue<Action>();
+		static List<string> outgoing = new List<string>();
 		static int generation;
 
 		public static bool isServer { get; private set; }
@@ -52,9 +53,15 @@ namespace UnityEngine
 			while (events.TryDequeue(out Action a)) a();
 		}
 
-		public static NetworkConnectionError InitializeServer(int connections, int listenPort, bool useNat)
+		static void Hook()
 		{
 			Engine.beforeFrame -= Pump; Engine.beforeFrame += Pump;
+			Engine.afterFrame -= Flush; Engine.afterFrame += Flush;
+		}
+
+		public static NetworkConnectionError InitializeServer(int connections, int listenPort, bool useNat)
+		{
+			Hook();
 			try { listener = new TcpListener(IPAddress.Parse(loopback), listenPort); listener.Start(); }
 			catch (SocketException) { listener = new TcpListener(IPAddress.Parse(loopback), 0); listener.Start(); }
 			Network.listenPort = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -79,7 +86,7 @@ namespace UnityEngine
 		public static NetworkConnectionError Connect(string ip, int port) { return Connect(ip + ":" + port); }
 		public static NetworkConnectionError Connect(string guid)
 		{
-			Engine.beforeFrame -= Pump; Engine.beforeFrame += Pump;
+			Hook();
 			string[] parts = guid.Split(':');
 			int gen = generation;
 			new Thread(() =>
@@ -105,11 +112,15 @@ namespace UnityEngine
 			{
 				try
 				{
+					// 1 フレーム分ずつ（空行で区切る）まとめて渡す
+					List<string> batch = new List<string>();
 					string line;
 					while ((line = reader.ReadLine()) != null)
 					{
-						string msg = line;
-						events.Enqueue(() => { if (gen == generation) NetworkView.Receive(msg); });
+						if (line.Length > 0) { batch.Add(line); continue; }
+						List<string> msgs = batch;
+						batch = new List<string>();
+						events.Enqueue(() => { foreach (string msg in msgs) if (gen == generation) NetworkView.Receive(msg); });
 					}
 				}
 				catch (Exception) { }
@@ -130,6 +141,7 @@ namespace UnityEngine
 		public static void Disconnect() { Close(); }
 		static void Close()
 		{
+			Flush();
 			generation++;
 			listener?.Stop();
 			peer?.Close();
@@ -137,10 +149,14 @@ namespace UnityEngine
 			isServer = isClient = false;
 		}
 
-		internal static void Send(string line)
+		// 送信はフレームの終わりにまとめて行う
+		internal static void Send(string line) { outgoing.Add(line); }
+		static void Flush()
 		{
-			try { writer?.WriteLine(line); }
+			if (outgoing.Count == 0) return;
+			try { writer?.Write(string.Join("\n", outgoing) + "\n\n"); }
 			catch (Exception) { }
+			outgoing.Clear();
 		}
 	}
 

@@ -1,0 +1,57 @@
+// Online battle: two host processes on loopback (room created, listed, joined; decks and names exchanged).
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+public class OnlineTests
+{
+	static Process Start(string commands, string save, StringBuilder output)
+	{
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll") + " battle_select")
+		{ RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+		info.Environment["GAME_DATA_DIR"] = Path.Combine(Path.GetTempPath(), save + Environment.ProcessId);
+		Directory.CreateDirectory(info.Environment["GAME_DATA_DIR"]);
+		Process p = Process.Start(info);
+		p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+		p.BeginOutputReadLine();
+		p.StandardInput.Write(commands);
+		p.StandardInput.Flush();
+		return p;
+	}
+
+	[Fact]
+	public void TwoHostsConnectExchangeDecksAndNamesAndStartTheBattle()
+	{
+		StringBuilder a = new StringBuilder(), b = new StringBuilder();
+		Process host = Start("wait 0.5\ntap GameModeBanner1\ntap DeckButton0\ntap ConnectButton\nwait 1\ntap RoomButton\n", "online-a", a);
+		Process guest = null;
+		try
+		{
+			Thread.Sleep(6000);
+			guest = Start("wait 0.5\ntap OptionButton\nwait 0.3\ntap OptionBanner0\ntap NameChangeButton\ntype Rival\nwait 0.2\n"
+				+ "tap BattleButton\nwait 0.3\ntap GameModeBanner1\ntap DeckButton1\ntap ConnectButton\nwait 1\ntap ListButton\nwait 1\ntap Room0\nwait 4\nshow\n", "online-b", b);
+			Thread.Sleep(14000);
+			host.StandardInput.Write("show\n");
+			host.StandardInput.Flush();
+			Thread.Sleep(1500);
+			string shownA, shownB;
+			lock (a) shownA = a.ToString();
+			lock (b) shownB = b.ToString();
+			foreach (string shown in new[] { shownA, shownB })
+			{
+				Assert.Contains("scene: battle", shown);
+				Assert.Contains("HPName: JWMaster1", shown);
+				Assert.Contains("HPName: Rival", shown);
+				Assert.Contains("CardBtn0 [", shown);
+			}
+		}
+		finally
+		{
+			host.Kill();
+			guest?.Kill();
+		}
+	}
+}
