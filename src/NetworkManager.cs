@@ -96,6 +96,10 @@ public class NetworkManager : MonoBehaviour  {
     /// until the scene leaves battle_select.
     /// </summary>
     void LateUpdate() {
+        // This manager outlives battle_select, so a reloaded scene's MissionManager replaces the destroyed one.
+        if (mm == null && GameObject.Find("MissionManager") != null) {
+            mm = GameObject.Find("MissionManager").GetComponent<MissionManager>();
+        }
         //　対戦の準備ができたらゲーム開始
         if(SceneManager.GetActiveScene().name == "battle_select"
         && mm.IsGameModeNetworkSelect()
