@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using Xunit;
@@ -33,20 +34,22 @@ public class OnlineTests
 		{
 			Thread.Sleep(6000);
 			guest = Start("wait 0.5\ntap OptionButton\nwait 0.3\ntap OptionBanner0\ntap NameChangeButton\ntype Rival\nwait 0.2\n"
-				+ "tap BattleButton\nwait 0.3\ntap GameModeBanner1\ntap DeckButton1\ntap ConnectButton\nwait 1\ntap ListButton\nwait 1\ntap Room0\nwait 4\nshow\n", "online-b", b);
-			Thread.Sleep(14000);
-			host.StandardInput.Write("show\n");
-			host.StandardInput.Flush();
-			Thread.Sleep(1500);
-			string shownA, shownB;
-			lock (a) shownA = a.ToString();
-			lock (b) shownB = b.ToString();
-			foreach (string shown in new[] { shownA, shownB })
+				+ "tap BattleButton\nwait 0.3\ntap GameModeBanner1\ntap DeckButton1\ntap ConnectButton\nwait 1\ntap ListButton\nwait 1\ntap Room0\n", "online-b", b);
+			// 両方がバトルを表示するまで show を送る（最大 40 秒）
+			string[] expected = { "scene: battle\n", "HPName: JWMaster1", "HPName: Rival", "CardBtn0 [" };
+			string shownA = "", shownB = "";
+			for (int i = 0; i < 20 && !expected.All(e => shownA.Contains(e) && shownB.Contains(e)); i++)
 			{
-				Assert.Contains("scene: battle", shown);
-				Assert.Contains("HPName: JWMaster1", shown);
-				Assert.Contains("HPName: Rival", shown);
-				Assert.Contains("CardBtn0 [", shown);
+				Thread.Sleep(2000);
+				foreach (Process p in new[] { host, guest }) { p.StandardInput.Write("show\n"); p.StandardInput.Flush(); }
+				Thread.Sleep(300);
+				lock (a) shownA = a.ToString();
+				lock (b) shownB = b.ToString();
+			}
+			foreach (string e in expected)
+			{
+				Assert.Contains(e, shownA);
+				Assert.Contains(e, shownB);
 			}
 		}
 		finally
