@@ -43,7 +43,7 @@ public static partial class Scenes
 		mm.GameSelect1Sprite = Resources.Load<Sprite>("Image/banner/online");
 		mm.NetworkManagerPrefab = Prefab("NetworkManagerPrefab", p =>
 		{
-			p.AddComponent<NetworkManager>();
+			p.AddComponent<NetworkManager>().CustomSkin = new GUISkin { name = "CustomSkin" };
 			p.AddComponent<NetworkView>();
 		});
 
