@@ -62,14 +62,10 @@ namespace UnityEngine
 				return values;
 			}
 		}
-		public static void Reload() { values = null; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
-		public static void SetInt(string key, int value) { Values[key] = value.ToString(); Save(); }
+		public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
 		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
-		public static void SetFloat(string key, float value) { Values[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture); Save(); }
-		public static float GetFloat(string key, float defaultValue = 0) { return Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue; }
-		public static void SetString(string key, string value) { Values[key] = value; Save(); }
+		public static void SetString(string key, string value) { Values[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 	}
@@ -144,10 +140,8 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; if (clip != null) Console.WriteLine("sound: " + clip.name); }
-		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip sound) { PlayOneShot(sound, 1); }
+		public void Play() { if (clip != null) Console.WriteLine("sound: " + clip.name); }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip sound, float volumeScale) { if (sound != null) Console.WriteLine("sound: " + sound.name); }
 	}
 
@@ -171,12 +165,11 @@ namespace UnityEngine
 
 	public static class Graphics
 	{
-		public static Texture lastSource, lastDestination;
 		public static Material lastMaterial;
 		public static int blitCount;
 		public static void Blit(Texture source, RenderTexture dest, Material mat)
 		{
-			lastSource = source; lastDestination = dest; lastMaterial = mat; blitCount++;
+			lastMaterial = mat; blitCount++;
 		}
 	}
 

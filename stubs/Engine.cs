@@ -125,8 +125,6 @@ namespace UnityEngine
 			if (!co.done) Engine.coroutines.Add(co);
 			return co;
 		}
-		public void StopAllCoroutines() { foreach (Coroutine co in Engine.coroutines.Where(c => c.owner == this)) co.done = true; }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	/// <summary>

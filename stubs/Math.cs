@@ -96,7 +96,6 @@ namespace UnityEngine
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static int Clamp(int v, int min, int max) { return Math.Clamp(v, min, max); }
 		public static float Clamp(float v, float min, float max) { return Math.Clamp(v, min, max); }
@@ -142,12 +141,10 @@ namespace UnityEngine
 		public static int seed { get { return seedValue; } set { seedValue = value; rng = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine("log: " + message); }
-		public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
 	}
 }

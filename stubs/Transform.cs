@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentT; } set { SetParent(value); } }
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public Vector3 position
 		{
 			get { return parentT == null ? localPosition : parentT.position + localPosition; }
@@ -50,9 +48,5 @@ namespace UnityEngine
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
 	}
 
-	public class RectTransform : Transform
-	{
-		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-	}
+	public class RectTransform : Transform { }
 }
