@@ -147,6 +147,9 @@ public static class GameHost
 				Sprite sprite = image.overrideSprite ?? image.sprite;
 				sb.Append("  " + go.name + " [" + (sprite != null ? sprite.name : "") + "] " + image.color + "\n");
 			}
+			// モデル（レンダラーの代わりに名前・スケール・再生中のクリップ）
+			Animation anim = go.GetComponent<Animation>();
+			if (anim != null) sb.Append("  " + go.name + " scale " + go.transform.localScale + " playing " + (anim.playing ?? "-") + "\n");
 		}
 		foreach (string label in GUI.labels) sb.Append("  gui: " + label + "\n");
 		return sb.ToString();

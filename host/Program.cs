@@ -10,6 +10,7 @@ public static class Program
 		Console.OutputEncoding = System.Text.Encoding.UTF8;
 		GameHost.realTime = true;
 		GameHost.Boot(args.Length > 0 ? args[0] : "title");
+		GameHost.Step(1);	// 最初の画面を描いてから入力を受ける
 		BlockingCollection<string> lines = new BlockingCollection<string>();
 		new Thread(() =>
 		{

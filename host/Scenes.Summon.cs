@@ -47,7 +47,7 @@ public static partial class Scenes
 		Img("BlackBG", canvas).enabled = false;
 		Img("CardImage", canvas).enabled = false;
 		foreach (string name in new[] { "CardName", "CardRare", "CardAttribute", "CardAttack1", "CardAttackText1", "CardAttack2", "CardAttackText2" })
-			Txt(name, canvas).enabled = false;
+			Txt(name, canvas, name == "CardAttack1" || name == "CardAttack2" ? "ATTACK" : "").enabled = false;
 		for (int i = 0; i < 5; i++) Img("CardIcon" + i, canvas).enabled = false;
 	}
 }

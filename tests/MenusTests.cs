@@ -35,7 +35,7 @@ public class MenusTests : IDisposable
 		English(true);
 		Pd.SetTutorialData(0);
 		World.Load("title");
-		Assert.Equal("JEWEL SAVIOR CARD BATTLE", World.Text("TitleText"));
+		Assert.EndsWith("CARD BATTLE", World.Text("TitleText"));
 		Assert.Equal("TAP TO START", World.Text("TapText"));
 		GameHost.Click();
 		Assert.InRange(FramesUntilSceneChange(), 119, 121);

@@ -1,4 +1,4 @@
-// Online battle: two host processes on loopback (room created, listed, joined; decks and names exchanged),
+// Online battle: two host processes on loopback (room created, listed, joined; names exchanged),
 // both after leaving battle_select and coming back (the persistent NetworkManager meets a new MissionManager).
 using System;
 using System.Diagnostics;
@@ -25,7 +25,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void TwoHostsConnectExchangeDecksAndNamesAndStartTheBattle()
+	public void TwoHostsConnectExchangeNamesAndStartTheBattle()
 	{
 		StringBuilder a = new StringBuilder(), b = new StringBuilder();
 		Process host = Start("wait 0.5\ntap DeckButton\nwait 0.3\ntap BattleButton\nwait 0.3\ntap GameModeBanner1\ntap DeckButton0\ntap ConnectButton\nwait 1\ntap RoomButton\n", "online-a", a);
