@@ -133,7 +133,7 @@ public static class GameHost
 
 	public static void Wait(float seconds) { Step((int)Math.Round(seconds * 60)); }
 
-	// 画面の文字と画像と IMGUI のラベル
+	// 画面の文字と画像、モデル（レンダラーの代わりに名前・スケール・再生中のクリップ）と IMGUI のラベル
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder("scene: " + Engine.sceneName + "\n");
@@ -147,7 +147,6 @@ public static class GameHost
 				Sprite sprite = image.overrideSprite ?? image.sprite;
 				sb.Append("  " + go.name + " [" + (sprite != null ? sprite.name : "") + "] " + image.color + "\n");
 			}
-			// モデル（レンダラーの代わりに名前・スケール・再生中のクリップ）
 			Animation anim = go.GetComponent<Animation>();
 			if (anim != null) sb.Append("  " + go.name + " scale " + go.transform.localScale + " playing " + (anim.playing ?? "-") + "\n");
 		}
