@@ -413,9 +413,8 @@ public class CardData : MonoBehaviour
 	private void loadCharCsv ()
 	{
 		char[] delimiterChars = { '\r', '\n' }; // 区切り文字列
-		// Splitting on both CR and LF leaves an empty entry between every CRLF pair, so only
-		// LF-only files line up one row per card.
-		string[] logDatas = charDataCsv.text.Split (delimiterChars); // 1行ごとをdatas配列に格納
+		// Empty entries are dropped, so CRLF and LF files both line up one row per card.
+		string[] logDatas = charDataCsv.text.Split (delimiterChars, System.StringSplitOptions.RemoveEmptyEntries); // 1行ごとをdatas配列に格納
 			
 		string[] charData;
 		

@@ -205,7 +205,7 @@ public class MissionManager : MonoBehaviour
 	public void SetGameModeDeckSelect (int missNum)
 	{
 		missionMode = MissionMode.DeckSelect;
-		SetLayoutDeckSelect(missNum, 0);
+		SetLayoutDeckSelect(missNum, selectDeckNum);
 		clearTouchData();
 	}
 
@@ -853,7 +853,7 @@ public class MissionManager : MonoBehaviour
 		char[] delimiter  = {'\r','\n'};
 		
 		// 改行で分割
-		string[] text = missionCsv.text.Split(delimiter);
+		string[] text = missionCsv.text.Split(delimiter, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for (int i = 0; i < MissionNum; i++) {
 			// Field layout per row: 0 area, 1 stage, 2 level, 3-8 deck 1, 9-14 deck 2, 15-16

@@ -91,6 +91,7 @@ public class Monster : MonoBehaviour {
 				break;
 				case MonsterAnm.Death:
 					death = true;
+					timer = 0;
 					monsterAnm = MonsterAnm.Idle;
 				break;
 				default:

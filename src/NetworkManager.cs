@@ -60,6 +60,7 @@ public class NetworkManager : MonoBehaviour  {
 	private bool useNat;
 
     private static bool isCreated = false;
+    private bool isKept = false;							//シーンをまたいで残るインスタンスか
 
     public void NetworkManagerDelete() {
         isCreated = false;
@@ -73,6 +74,7 @@ public class NetworkManager : MonoBehaviour  {
         if (!isCreated) {
             DontDestroyOnLoad(gameObject);
             isCreated = true;
+            isKept = true;
         } else {
             Destroy(gameObject);
         }
@@ -143,7 +145,7 @@ public class NetworkManager : MonoBehaviour  {
 		useNat = false;
 		
 		// Polls the connection test once per frame until it reaches a final result; Undetermined
-		// and PublicIPNoServerStarted keep it looping.
+		// keeps it looping.
 		while (!doneTesting)
 		{
 			connectionTestResult = Network.TestConnection ();
@@ -177,6 +179,9 @@ public class NetworkManager : MonoBehaviour  {
 				}
 				break;
 			case ConnectionTesterStatus.PublicIPNoServerStarted:
+				// 公開IPなのでNAT不要（サーバーはこのあと起動する）
+				useNat = false;
+				doneTesting = true;
 				break; 
 			case ConnectionTesterStatus.LimitedNATPunchthroughPortRestricted:
 			case ConnectionTesterStatus.LimitedNATPunchthroughSymmetric:
@@ -461,7 +466,8 @@ public class NetworkManager : MonoBehaviour  {
     }
 
     void OnDestroy() {
-        if (Network.isServer)
+        // Awake で消える複製は、残っている方の接続に触れない
+        if (isKept && Network.isServer)
         {
             // サーバー登録抹消
             MasterServer.UnregisterHost();
@@ -620,13 +626,17 @@ public class NetworkManager : MonoBehaviour  {
     }
 
     /// <summary>
-    /// Once a pick is read both sides mark it collected, and when both marks are set every machine
-    /// clears the picks for the next round.
+    /// Once a pick is read both sides mark it collected, a side returns it only once, and when both
+    /// marks are set every machine clears the picks for the next round.
     /// </summary>
     public int GetCardNumber(int plnum, bool isServer) {
         int retVal = selectCardNumber[plnum];
 
         if (retVal != -1) {
+            // この側が読み済みなら同じ選択を二度返さない（両側が読めば下で消える）
+            if (getCardNumber[isServer ? 0 : 1]) {
+                retVal = -1;
+            }
             if (isServer) {
                 GetComponent<NetworkView>().RPC("getCardNumberFlagOn",RPCMode.All, 0);
             } else {

@@ -51,9 +51,10 @@ public class UnityAdsScript : MonoBehaviour {
 		if (Advertisement.isReady(null)) {
 			audioManager.PlaySE ("tap", 0.4f);
 			audioManager.StopBGM();
-			Advertisement.Show (null, null);
-			// Show is called before this line, so the music restarts right after Show returns.
-			audioManager.PlayBGM("Acid_Jazz_1", true, 0.4f);
+			// 動画を見終わってからBGMを再開
+			Advertisement.Show (null, new ShowOptions { resultCallback = result => {
+				audioManager.PlayBGM("Acid_Jazz_1", true, 0.4f);
+			}});
 			return true;
 		} 
 		return false;

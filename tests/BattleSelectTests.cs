@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -110,5 +111,29 @@ public class BattleSelectTests
 		Assert.Equal("デッキ1", World.Text("DeckNum"));
 		GameHost.Tap("BackButton");
 		Assert.NotNull(GameObject.Find("GameModeBanner0"));
+		// 相手のカード選択は各側 1 回だけ読め、両側が読むと消える
+		NetworkManager nm = World.Find<NetworkManager>("NetworkManager");
+		nm.SetCardNumber(0, 4);
+		Assert.Equal(new[] { 4, -1, 4, -1 }, new[] { nm.GetCardNumber(0, true), nm.GetCardNumber(0, true), nm.GetCardNumber(0, false), nm.GetCardNumber(0, false) });
+	}
+
+	// CRLF で保存された CSV も 1 行 1 件で読める（カードデータ・ミッション）
+	[Fact]
+	public void CsvWithWindowsLineEndingsLoads()
+	{
+		CardData cd = Cd;
+		TextAsset cards = cd.charDataCsv, missions = Resources.Load<TextAsset>("MissionData");
+		string missionText = missions.text, lastName = cd.GetCardName(421);
+		try
+		{
+			cd.charDataCsv = new TextAsset { text = cards.text.Replace("\n", "\r\n") };
+			typeof(CardData).GetMethod("loadCharCsv", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cd, null);
+			Assert.Equal(lastName, cd.GetCardName(421));
+			missions.text = missionText.Replace("\n", "\r\n");
+			OpenMissions();
+			GameHost.Tap("MissionBanner0");
+			Assert.Equal("バトル 1-4", World.Text("Mission3/MissionText"));
+		}
+		finally { cd.charDataCsv = cards; missions.text = missionText; }
 	}
 }

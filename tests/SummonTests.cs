@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -46,7 +47,13 @@ public class SummonTests
 		World.Load("summon_select");
 		GameHost.Step(1);
 		Assert.Equal(P.IsLanguageEnglish() ? "watch video" : "動画を見る", World.Text("BannerSummon0/SummonButton/SummonCost"));
+		// BGM は動画を見終わってから戻る
+		TextWriter console = System.Console.Out;
+		StringWriter output = new StringWriter();
+		System.Console.SetOut(output);
 		GameHost.Tap("BannerSummon0");
+		System.Console.SetOut(console);
+		Assert.DoesNotContain("sound: Acid_Jazz_1", output.ToString());
 		Assert.Contains("500", World.Text("ConfirmBanner/ConfirmInfo"));
 		Assert.Equal(before, P.GetPlayerJewel());
 		GameHost.Tap("ConfirmBanner");
@@ -58,6 +65,10 @@ public class SummonTests
 		Assert.Matches(@"(29:5\d|30:00)$", World.Text("BannerSummon0/SummonButton/SummonCost"));
 		GameHost.Tap("BannerSummon0");
 		Assert.Null(GameObject.Find("ConfirmBanner"));
+		System.Console.SetOut(output);
+		GameHost.Wait(15);
+		System.Console.SetOut(console);
+		Assert.Contains("sound: Acid_Jazz_1", output.ToString());
 	}
 
 	[Fact]
