@@ -112,7 +112,7 @@ public class CardData : MonoBehaviour
 	
 	//================================================
 	//
-	//	カードデータ繧取得
+	//	カードデータを取得
 	//
 	//================================================
 	
@@ -359,7 +359,7 @@ public class CardData : MonoBehaviour
 	
 	//================================================
 	//
-	//	プレイヤーデッキ情報繧取得・設定
+	//	プレイヤーデッキ情報を取得・設定
 	//
 	//================================================
 	
@@ -389,7 +389,7 @@ public class CardData : MonoBehaviour
 		pd.ChangeStatusDeckCard(targetListNum, deckNum, true);
 	}
 	
-	// プレイヤーデッキ情報繧取得
+	// プレイヤーデッキ情報を取得
 	public void SetPlayerDeckData ()
 	{
 		PlayerData pd = GameObject.Find("PlayerData").GetComponent<PlayerData>();
@@ -454,7 +454,7 @@ public class CardData : MonoBehaviour
 	
 	//================================================
 	//
-	//	プレイヤーデッキ情報繧取得・設定
+	//	プレイヤーデッキ情報を取得・設定
 	//
 	//================================================
 	
@@ -699,7 +699,7 @@ public class CardData : MonoBehaviour
 		battlePlayerHpMax[battlePlayerNum] = maxHp;
 	}
 	
-	// プレイヤー体力最大値繧取得
+	// プレイヤー体力最大値を取得
 	public int GetBattlePlayerHpMax (int battlePlayerNum)
 	{
 		return battlePlayerHpMax[battlePlayerNum];

@@ -942,7 +942,7 @@ public class DeckManager : MonoBehaviour {
 
             int cardPos = cd.GetCardPos(cd.GetDeckCardID(deckNum, i));
             // Each deck card keeps its owned-list index, deck, slot and card position; these are
-            // presumably passed to SetChoiceCardData when the card is tapped.
+            // passed to SetChoiceCardData when the card is tapped.
             deckCard.SetCardPos(pd.GetOwnDeckCardListNum(deckNum, i), deckNum, i, cardPos);
             // カード情報表示
             Text goText = goCardData.transform.FindChild("CardName").gameObject.GetComponent<Text>();
