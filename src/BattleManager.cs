@@ -1011,18 +1011,18 @@ public class BattleManager : MonoBehaviour {
 	/// animation; must use the same side as commandAction.
 	/// </summary>
 	private int getActionType(){
-		int cardpos,sideNum;
+		int commandID,sideNum;
 		if (BattlePlayerStatus [playerID].tmpCmdSide != 0) {
 			sideNum = BattlePlayerStatus [playerID].tmpCmdSide;
 		} else {
 			sideNum = BattlePlayerStatus [playerID].cmdSide;
 		}
 		if (sideNum == 1) {
-			cardpos = cd.GetCardCommandID (choiceCardPos, 1);
+			commandID = cd.GetCardCommandID (choiceCardPos, 1);
 		} else {
-			cardpos = cd.GetCardCommandID (choiceCardPos, 2);
+			commandID = cd.GetCardCommandID (choiceCardPos, 2);
 		}
-		switch (cardpos) {
+		switch (commandID) {
 		case 0:
 		case 1:
 		case 2:

@@ -374,8 +374,8 @@ public class GameManager : MonoBehaviour {
 					}
 					GameObject ResultTextBack = GameObject.Find ("ResultTextBack");
 					ResultTextBack.GetComponent<Image>().enabled = true;
-					GameObject ResultButton = GameObject.Find ("ResultText");
-					Text MyResultText = ResultButton.GetComponent<Text> ();
+					GameObject ResultText = GameObject.Find ("ResultText");
+					Text MyResultText = ResultText.GetComponent<Text> ();
 					MyResultText.text = ie?"Your points "+winningPoint+"\nOpponent points "+oppoWinningPoint+"\n\n"+resultstr:"アナタの勝ち点 "+winningPoint+"\n対戦相手の勝ち点 "+oppoWinningPoint+"\n\n"+resultstr;
 					MyResultText.enabled = true;
 				}else{
@@ -395,8 +395,8 @@ public class GameManager : MonoBehaviour {
 					}
 					GameObject ResultTextBack = GameObject.Find ("ResultTextBack");
 					ResultTextBack.GetComponent<Image>().enabled = true;
-					GameObject ResultButton = GameObject.Find ("ResultText");
-					Text MyResultText = ResultButton.GetComponent<Text> ();
+					GameObject ResultText = GameObject.Find ("ResultText");
+					Text MyResultText = ResultText.GetComponent<Text> ();
 					MyResultText.text = ie?"Card battle is finished!\n\nBy "+winningPoint+" points get the "+clearJewel+" jewel!"+bonusInfo:"カードバトルが 終了した！\n\n勝ち点 "+winningPoint+" により "+clearJewel+" ジュエルを 獲得！" + bonusInfo;
 					MyResultText.enabled = true;
 					pd.AddPlayerJewel (clearJewel + bonusJewel);
@@ -501,8 +501,8 @@ public class GameManager : MonoBehaviour {
 		timer = 0f;
 		GameObject ResultTextBack = GameObject.Find ("ResultTextBack");
 		ResultTextBack.GetComponent<Image>().enabled = true;
-		GameObject ResultButton = GameObject.Find ("ResultText");
-		Text MyResultText = ResultButton.GetComponent<Text> ();
+		GameObject ResultText = GameObject.Find ("ResultText");
+		Text MyResultText = ResultText.GetComponent<Text> ();
 		MyResultText.text = pd.IsLanguageEnglish()?"The connection has been disconnected.\n\nExit the Online Battle.":"通信が切断されました。\n\nネットワーク対戦を終了します。";
 		MyResultText.enabled = true;
 	}
@@ -517,8 +517,8 @@ public class GameManager : MonoBehaviour {
 			// ラウンド勝利テキスト表示
 			GameObject RoundTextBack = GameObject.Find("RoundTextBack");
 			RoundTextBack.GetComponent<Image>().enabled = true;
-			GameObject button = GameObject.Find("ResultText");
-			Text uitext = button.GetComponent<Text> ();
+			GameObject ResultText = GameObject.Find("ResultText");
+			Text uitext = ResultText.GetComponent<Text> ();
 			int point = battle.GetWinningPoint();
 			string pointInfo = string.Empty;
 			if(pd.GetOnlineBattleFlag()){
@@ -545,8 +545,8 @@ public class GameManager : MonoBehaviour {
 	void eraseRoundEndText(){
 		GameObject RoundTextBack = GameObject.Find("RoundTextBack");
 		RoundTextBack.GetComponent<Image>().enabled = false;
-		GameObject button = GameObject.Find("ResultText");
-		Text uitext = button.GetComponent<Text> ();
+		GameObject ResultText = GameObject.Find("ResultText");
+		Text uitext = ResultText.GetComponent<Text> ();
 		uitext.enabled = false;
 	}
 
@@ -712,11 +712,11 @@ public class GameManager : MonoBehaviour {
 
 	// カード発動動作
 	void cardDispActionSet(int plNum, int choiceNum){
-		CardDisp cd;
+		CardDisp cardDisp;
 		// Players 0 and 2 use display slot Card1, and player 1 uses Card2.
 		int num = plNum == 0 || plNum ==2 ? 1 : 2;
-		cd = GameObject.Find ("Card"+num).GetComponent<CardDisp>();
-		cd.CardDispStart (plNum, choiceNum);
+		cardDisp = GameObject.Find ("Card"+num).GetComponent<CardDisp>();
+		cardDisp.CardDispStart (plNum, choiceNum);
 
 		bool ie = pd.IsLanguageEnglish();
 
@@ -743,10 +743,10 @@ public class GameManager : MonoBehaviour {
 
 	// カード発動動作
 	void cardDispActionEnd(int plNum, int num){
-		CardDisp cd;
+		CardDisp cardDisp;
 		int cardnum = plNum == 0 || plNum ==2 ? 1 : 2;
-		cd = GameObject.Find ("Card"+cardnum).GetComponent<CardDisp>();
-		cd.CardDispEnd ();
+		cardDisp = GameObject.Find ("Card"+cardnum).GetComponent<CardDisp>();
+		cardDisp.CardDispEnd ();
 	}
 
 	// カード発動アクション終了、攻撃開始

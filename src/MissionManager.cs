@@ -1063,8 +1063,8 @@ public class MissionManager : MonoBehaviour
 
 	private void clearTouchData()
 	{
-		TouchManager tun = GameObject.Find ("Receiver").GetComponent<TouchManager> ();
-		tun.InitTouchData ();
+		TouchManager tm = GameObject.Find ("Receiver").GetComponent<TouchManager> ();
+		tm.InitTouchData ();
 	}
 
 	private void dispArrow()

@@ -134,11 +134,11 @@ public class SummonManager : MonoBehaviour {
 	/// 広告視聴確認ボタン表示（ジュエル付与ボタン）
 	/// </summary>
 	private void dispConfirmButton() {
-		GameObject gameObject = GameObject.Find("Canvas");
+		GameObject canvas = GameObject.Find("Canvas");
 		
 		GameObject ConfirmBanner = (GameObject)Instantiate(ConfirmBannerPrefab);
 		ConfirmBanner.name = "ConfirmBanner";
-		ConfirmBanner.transform.SetParent(gameObject.transform, true);
+		ConfirmBanner.transform.SetParent(canvas.transform, true);
 		ConfirmBanner.transform.localPosition = new Vector3(0, 0, 0);
 		ConfirmBanner.transform.localScale = new Vector3(1, 1, 1);
 		ConfirmBanner.transform.localRotation = Quaternion.Euler(0, 0, 0);
