@@ -14,13 +14,13 @@ public class ArrowManager : MonoBehaviour
     public bool moveUpFlag = true;		// Y+方向に動かすかどうか
     
     /// <summary>
-    /// 0.30416667 is 146/480, BasePosY over ScreenY, scaled to the real screen height; at 1080
-    /// pixels the base is about 328.5.
+    /// BasePosY over ScreenY, scaled to the real screen height; at 1080 pixels the base is about
+    /// 328.5.
     /// </summary>
     void Start ()
     {
         // スクリーンの高さから矢印の基準位置を計算
-        basePosY = moveUpFlag ? 0.30416667f * Screen.height : -0.30416667f * Screen.height;
+        basePosY = moveUpFlag ? BasePosY / ScreenY * Screen.height : -BasePosY / ScreenY * Screen.height;
     }
     
     void Update ()

@@ -913,9 +913,8 @@ public class BattleManager : MonoBehaviour {
 		}
 
 		for(int i = 0; i < ShuffleCnt;i++){
-			// The bound 6 must stay equal to CardSetNum or indices fall outside shuffleData.
-			int random1 = Random.Range (0, 6);		// max 6
-			int random2 = Random.Range (0, 6);
+			int random1 = Random.Range (0, CardSetNum);
+			int random2 = Random.Range (0, CardSetNum);
 			int temp = shuffleData [random1];
 			shuffleData [random1] = shuffleData [random2];
 			shuffleData [random2] = temp;

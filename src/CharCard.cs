@@ -9,8 +9,8 @@ using UnityEngine.SceneManagement;
 public class CharCard : MonoBehaviour
 {
 	private const float Margin = 0.2f;				// オブジェクトのサイズのマージン
-	private const float NegativeMargin = -0.2f;		// マージン nevagive
-	private const float PositiveMargin = 1.2f;		// マージン positive
+	private const float NegativeMargin = -Margin;		// マージン negative
+	private const float PositiveMargin = 1 + Margin;		// マージン positive
 	
 	public Camera setCamera;						// カメラオブジェクト
 	

@@ -86,7 +86,7 @@ public class DeckManager : MonoBehaviour {
         CharCardSetP_Gap = 0.1f * Screen.width;
         // This factor is 104/480 of the screen height, so the banner spacing scales with the
         // screen size.
-        BannerSetP_GapY = 0.21666666666666666666666666666667f * Screen.height;
+        BannerSetP_GapY = 104f / ScreenY * Screen.height;
 
         englishFlag = pd.IsLanguageEnglish();
 
@@ -564,9 +564,9 @@ public class DeckManager : MonoBehaviour {
 
     // 売却ボタン
     void dispCardSellButton(int cardListNum) {
-        // Deck number 3 is one past the last deck index (DeckSetNum is 3), and this same value is
-        // passed to IsDeckCard in setCharList for the browsing list.
-        if(pd.IsDeckCard(cardListNum, 3) == false) {
+        // DeckSetNum is one past the last deck index and asks about every deck; setCharList passes
+        // the same value to IsDeckCard for the browsing list.
+        if(pd.IsDeckCard(cardListNum, DeckSetNum) == false) {
             Image goImage = GameObject.Find("SellButton").GetComponent<Image>();
             goImage.enabled = true;
         }
@@ -719,7 +719,7 @@ public class DeckManager : MonoBehaviour {
                 Resources.Load<Sprite>("Image/icon/" + cd.GetCardImageID(cardPos));
 
             // In the selection list, a card already in the chosen deck is marked in both flags; in
-            // browsing, only the continue flag is set, using the same deck-number-3 query as the
+            // browsing, only the continue flag is set, using the same every-deck query as the
             // sell check.
             if(gameMode == GameMode.Charset) {
                 bool isContinue = pd.IsDeckCard(i, choiceCard.deckNum);
@@ -727,7 +727,7 @@ public class DeckManager : MonoBehaviour {
                     goImage, /*decknum*/isContinue, /*continue*/isContinue);
             } else {
                 charCard.SetCardImage(
-                    goImage, /*decknum*/false, /*continue*/pd.IsDeckCard(i, 3));
+                    goImage, /*decknum*/false, /*continue*/pd.IsDeckCard(i, DeckSetNum));
             }
         }
     }
@@ -795,7 +795,7 @@ public class DeckManager : MonoBehaviour {
                 // 上限値
                 if(i == 0) {
                     if(pos.y + moveY <= 0f) {
-                        moveY = 0f - pos.y;
+                        moveY = -pos.y;
                         hideArrowUp();
                     } else if(pos.y + moveY >= CharCardSetP_Gap * (CardListNum_H - 4)) {
                         moveY = CharCardSetP_Gap * (CardListNum_H - 4) - pos.y;

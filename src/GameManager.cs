@@ -158,9 +158,9 @@ public class GameManager : MonoBehaviour {
 				actionStart = false;
 			} else {
 				timer += Time.deltaTime;
-				// The banner shows "ROUND n" up to RoundStartTextDispTime, then "FIGHT!" until 2
-				// seconds, then it is hidden and play moves on.
-				if (timer > 2f) {
+				// The banner shows "ROUND n" up to RoundStartTextDispTime, then "FIGHT!" for
+				// FightTextDispTime, then it is hidden and play moves on.
+				if (timer > RoundStartTextDispTime + FightTextDispTime) {
 						GameObject roundtext = GameObject.Find ("RoundText");
 						roundtext.GetComponent<Text> ().enabled = false;
 						GameObject RoundTextBack = GameObject.Find ("RoundTextBack");
@@ -260,7 +260,7 @@ public class GameManager : MonoBehaviour {
 					if (!(pd.GetOnlineBattleFlag()) && playerNum != 0) {
 						timer += Time.deltaTime;
 						if (timer > CardChoiceTime) {
-							cardNumSet (UnityEngine.Random.Range (0, 6), playerNum);
+							cardNumSet (UnityEngine.Random.Range (0, CardSetNum), playerNum);
 							timer = 0f;
 						}
 					}
@@ -643,17 +643,17 @@ public class GameManager : MonoBehaviour {
 				// scaled to pixels. For player 0 and i=0: 5*-72+346 = -14.
 				float card1_movTo = ((CardSetNum - 1 - i)*(Card1SetP_GapX) + Card1SetP_X);
 				card1_movTo = card1_movTo / screenW * Screen.width;
-				script.SetMoveParam(card1_movTo, (card1_movTo-0.4325f*Screen.width)/21.556889f);
+				script.SetMoveParam(card1_movTo, (card1_movTo-Card1SetP_X/screenW*Screen.width)/21.556889f);
 				break;
 			case 1:
 				float card2_movTo = ((CardSetNum - 1 - i)*(Card2SetP_GapX) + Card2SetP_X);
 				card2_movTo = card2_movTo / screenW * Screen.width;
-				script.SetMoveParam(card2_movTo, (card2_movTo-(-0.4325f)*Screen.width)/21.556889f);
+				script.SetMoveParam(card2_movTo, (card2_movTo-Card2SetP_X/screenW*Screen.width)/21.556889f);
 				break;
 			case 2:
 				float card3_movTo = ((CardSetNum - 1 - i)*(Card1SetP_GapX) + Card1SetP_X);
 				card3_movTo = card3_movTo / screenW * Screen.width;
-				script.SetMoveParam(card3_movTo, (card3_movTo-0.4325f*Screen.width)/21.556889f);
+				script.SetMoveParam(card3_movTo, (card3_movTo-Card1SetP_X/screenW*Screen.width)/21.556889f);
 				break;
 			default:
 				break;
@@ -685,8 +685,7 @@ public class GameManager : MonoBehaviour {
 	void cardNumSetAction(){
 		cardTapActionSet (cardNumber);
 		actionStart = false;
-		// FightTextDispTime is passed as the sound effect's second argument here.
-		SingletonMonoBehavior<AudioManager>.Instance.PlaySE("cardDisp", GameManager.FightTextDispTime);
+		SingletonMonoBehavior<AudioManager>.Instance.PlaySE("cardDisp", 0.8f);
 	}
 
 	// 選択したカードを中心に動作を行う

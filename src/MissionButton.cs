@@ -8,7 +8,7 @@ public class MissionButton : MonoBehaviour {
 	/// the images hide a little after leaving the view.
 	/// </summary>
 	private const float Margin = 0.2f;
-	private const float NegativeMargin = 0f - Margin;
+	private const float NegativeMargin = -Margin;
 	private const float PositiveMargin = 1 + Margin;
 	public Camera setCamera;
 	Image cardImg1;

@@ -863,7 +863,7 @@ public class MissionManager : MonoBehaviour
 			mission[i].stage = int.Parse (missionText [1]);
 			mission[i].level = int.Parse (missionText [2]);
 			// デッキ1
-			for (int j = 0; j < 6; j++) {
+			for (int j = 0; j < CardSetNum; j++) {
 				tmp [j] = int.Parse (missionText [j + 3]);
 				mission[i].deck [0, j] = tmp [j];
 			}
@@ -872,7 +872,7 @@ public class MissionManager : MonoBehaviour
 			setMissionAtrInt (i, 0);
 
 			// デッキ2
-			for (int j = 0; j < 6; j++) {
+			for (int j = 0; j < CardSetNum; j++) {
 				tmp [j] = int.Parse (missionText [j + 9]);
 				mission[i].deck [1, j] = tmp [j];
 			}
@@ -901,7 +901,7 @@ public class MissionManager : MonoBehaviour
 	{
 		int[] atrnum = new int[3];
 
-		for (int i = 0; i < 6; i++) {
+		for (int i = 0; i < CardSetNum; i++) {
 			int tmp = cd.GetCardAtrInt(cd.GetCardPos(mission [missionN].deck [deckN, i]));
 			atrnum [tmp - 3]++;
 		}
@@ -918,7 +918,7 @@ public class MissionManager : MonoBehaviour
 	private void initStructMissionEnemy ()
 	{
 		for (int i = 0; i < MissionNum; i++) {
-			mission [i].deck = new int[2, 6];
+			mission [i].deck = new int[2, CardSetNum];
 			mission [i].cost = new int[2];
 			mission [i].atr = new int[2];
 			mission [i].icon = new string[2];
@@ -1132,17 +1132,17 @@ public class MissionManager : MonoBehaviour
 	{
 		SingletonMonoBehavior <AudioManager>.Instance.PlaySE ("tap");
 		cd.SetMissionNum (mission [selectMissionNum].area, mission [selectMissionNum].stage);
-		for (int i = 0; i < 6; i++) {
+		for (int i = 0; i < CardSetNum; i++) {
 			cd.SetBattleDeckCardID(cd.GetDeckCardID(selectDeckNum, i), 0, i);
 		}
 		cd.SetBattleDeckAttribute(cd.GetDeckAtrInt(selectDeckNum), 0);
 
-		for (int i = 0; i < 6; i++) {
+		for (int i = 0; i < CardSetNum; i++) {
 			cd.SetBattleDeckCardID(mission [selectMissionNum].deck [0, i], 1, i);
 		}
 		cd.SetBattleDeckAttribute(mission [selectMissionNum].atr [0], 1);
 
-		for (int i = 0; i < 6; i++) {
+		for (int i = 0; i < CardSetNum; i++) {
 			cd.SetBattleDeckCardID(mission [selectMissionNum].deck [1, i], 2, i);
 		}
 		cd.SetBattleDeckAttribute(mission [selectMissionNum].atr [1], 2);

@@ -606,7 +606,7 @@ public class NetworkManager : MonoBehaviour  {
     }
 
     int[] selectCardNumber = new int[2] { -1, -1 };
-    bool[] getCardNumber = new bool[2];
+    bool[] getCardNumber = new bool[PlayerNum];
 
     [RPC]
     public void SetCardNumber(int plnum, int buttonNum) {
@@ -678,7 +678,7 @@ public class NetworkManager : MonoBehaviour  {
         getCardNumber[1] = false; 
     }
 
-    int[,] cardSetCount = new int[2,2];
+    int[,] cardSetCount = new int[PlayerNum,2];
 
     [RPC]
     public void SetCardSetCount(int serverSide, int plNum, int count) {
@@ -690,7 +690,7 @@ public class NetworkManager : MonoBehaviour  {
     }
 
     private void clearCardSetCount() {
-        for (int side = 0; side < 2; side++) {
+        for (int side = 0; side < PlayerNum; side++) {
             for (int index = 0; index < 2; index++) {
                 cardSetCount[side, index] = -1;
             }
@@ -711,7 +711,7 @@ public class NetworkManager : MonoBehaviour  {
         }
     }
 
-    int[] winningPoint = new int[2];
+    int[] winningPoint = new int[PlayerNum];
 
     [RPC]
     public void SetWinningPoint(int plnum, int point) {
