@@ -99,7 +99,7 @@ public class GameManager : MonoBehaviour {
 		if(roundStartFlag)
 			status = Status.RoundStart;
 		else
-			status = Status.NetworkSync;;
+			status = Status.NetworkSync;
 		GameObject InfoTurn = GameObject.Find("InfoTurn");
 		InfoTurn.GetComponent<Text>().text = "ROUND "+roundNum+"  TURN "+battle.GetTurnNum();
 	}

@@ -211,12 +211,12 @@ public class MissionManager : MonoBehaviour
 
 	public bool IsGameModeGameSelect()
 	{
-		return missionMode == MissionMode.GameSelect ? true : false;
+		return missionMode == MissionMode.GameSelect;
 	}
 
 	public bool IsGameModeNetworkSelect()
 	{
-		return missionMode == MissionMode.NetworkSelect ? true : false;
+		return missionMode == MissionMode.NetworkSelect;
 	}
 
 	private void setLayoutGameSelect()
@@ -848,7 +848,6 @@ public class MissionManager : MonoBehaviour
 	// CSVを読み込んで値を取る
 	private void loadMissionCsv()
 	{
-		int[] tmp = new int[6];
 		// 改行コード
 		char[] delimiter  = {'\r','\n'};
 		
@@ -864,8 +863,7 @@ public class MissionManager : MonoBehaviour
 			mission[i].level = int.Parse (missionText [2]);
 			// デッキ1
 			for (int j = 0; j < CardSetNum; j++) {
-				tmp [j] = int.Parse (missionText [j + 3]);
-				mission[i].deck [0, j] = tmp [j];
+				mission[i].deck [0, j] = int.Parse (missionText [j + 3]);
 			}
 			// Must run after all six card IDs of this deck are stored, since the attribute is
 			// derived from them.
@@ -873,8 +871,7 @@ public class MissionManager : MonoBehaviour
 
 			// デッキ2
 			for (int j = 0; j < CardSetNum; j++) {
-				tmp [j] = int.Parse (missionText [j + 9]);
-				mission[i].deck [1, j] = tmp [j];
+				mission[i].deck [1, j] = int.Parse (missionText [j + 9]);
 			}
 			setMissionAtrInt (i, 1);
 
@@ -1019,7 +1016,7 @@ public class MissionManager : MonoBehaviour
 		for (int i = 0; i < num; i++) {
 			// Rows are looked up by name, so every index below num must exist; a missing row makes
 			// goMissPos null and throws.
-			GameObject goMissPos = GameObject.Find (findName + "" + i);
+			GameObject goMissPos = GameObject.Find (findName + i);
 			Vector3 posMP = goMissPos.transform.localPosition;
 			if (i == 0) {
 				// Upper and lower limits are bounds on row 0's y: the list cannot move further

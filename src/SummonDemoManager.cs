@@ -116,7 +116,6 @@ public class SummonDemoManager : MonoBehaviour {
 				recordingStop ();
 				SingletonMonoBehavior<AudioManager>.Instance.StopBGM();
 				SingletonMonoBehavior<AudioManager>.Instance.PlayBGM("Acid_Jazz_1",true,0.4f);
-				PlayerData pd = GameObject.Find ("PlayerData").GetComponent<PlayerData> ();
 				// Tutorial step 3 means this summon is part of the tutorial. It moves on to step 4
 				// and returns there instead of to summon_select.
 				if (pd.GetTutorialData () == 3) {
@@ -140,7 +139,6 @@ public class SummonDemoManager : MonoBehaviour {
 		for (int smnCnt = 0;smnCnt < SummonCardNum;smnCnt++) {
 			summonCardList[smnCnt] = cd.GetSummonCardID (cd.GetCommonType());
 		}
-		PlayerData pd = GameObject.Find ("PlayerData").GetComponent<PlayerData> ();
 		for (int smnCnt = 0; smnCnt < SummonCardNum; smnCnt++) {
 			pd.SetOwnCardSpace (summonCardList[smnCnt]);
 		}

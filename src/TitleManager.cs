@@ -26,10 +26,8 @@ public class TitleManager : MonoBehaviour {
 
 	// NEND-広告
 	private void loadNendAd() {
-		string API_KEY = string.Empty;
-		string API_SPOT_ID = string.Empty;
-		API_KEY = "YOUR_NEND_API_KEY";
-		API_SPOT_ID = "YOUR_NEND_SPOT_ID";
+		string API_KEY = "YOUR_NEND_API_KEY";
+		string API_SPOT_ID = "YOUR_NEND_SPOT_ID";
 		NendAdInterstitial.Instance.Load(API_KEY, API_SPOT_ID);
 	}
 
