@@ -605,7 +605,7 @@ public class NetworkManager : MonoBehaviour  {
         return retStatus;
     }
 
-    int[] selectCardNumber = new int[2] { -1, -1 };
+    int[] selectCardNumber = new int[PlayerNum] { -1, -1 };
     bool[] getCardNumber = new bool[PlayerNum];
 
     [RPC]
